@@ -42,7 +42,7 @@ public static class Program {
 	}
 
 	// The tower whose anchor cell is i,j, or null.
-	public static GameObject Tower(int i, int j) {
+	static GameObject Tower(int i, int j) {
 		foreach (TowerColour t in Object.FindObjectsOfType(typeof(TowerColour))) {
 			if (Cell(t.transform.position.x) == i && Cell(t.transform.position.z) == j) {
 				return t.gameObject;
@@ -125,7 +125,7 @@ public static class Program {
 				} else {
 					clicked.SendMessage("OnMouseDown");
 				}
-			} catch (System.Exception e) when (e is System.FormatException || e is System.IndexOutOfRangeException) {
+			} catch (System.SystemException) {
 				System.Console.WriteLine("cannot read: " + line);
 			}
 		}

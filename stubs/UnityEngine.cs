@@ -72,12 +72,9 @@ namespace UnityEngine {
 			return c;
 		}
 
-		// Calls the named method on each script of this object, whether it is public or not.
 		public void SendMessage(string method) {
 			foreach (Component c in components.ToArray()) {
-				if (c is MonoBehaviour) {
-					((MonoBehaviour) c).Call(method);
-				}
+				c.Call(method);
 			}
 		}
 
@@ -105,6 +102,14 @@ namespace UnityEngine {
 			return gameObject.GetComponent(type);
 		}
 
+		// Calls the named method, whether it is public or not, where this component has one.
+		internal void Call(string method) {
+			MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (null != m) {
+				m.Invoke(this, null);
+			}
+		}
+
 		// A copy with the same field values, on another object, with engine state of its own.
 		internal Component Copy(GameObject go) {
 			Component c = (Component) MemberwiseClone();
@@ -124,13 +129,6 @@ namespace UnityEngine {
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			invokes.Add(new Repeating { method = methodName, next = Time.time + time, rate = repeatRate });
-		}
-
-		internal void Call(string method) {
-			MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (null != m) {
-				m.Invoke(this, null);
-			}
 		}
 	}
 
@@ -247,14 +245,10 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static Collider[] OverlapSphere(Vector3 position, float radius) {
-			List<Collider> found = new List<Collider>();
-			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider))) {
+			return Array.FindAll((Collider[]) Object.FindObjectsOfType(typeof(Collider)), c => {
 				Vector3 d = c.transform.position + position * -1;
-				if (d.x * d.x + d.y * d.y + d.z * d.z <= radius * radius) {
-					found.Add(c);
-				}
-			}
-			return found.ToArray();
+				return d.x * d.x + d.y * d.y + d.z * d.z <= radius * radius;
+			});
 		}
 	}
 
@@ -297,7 +291,7 @@ namespace UnityEngine {
 		public static void Frame(float deltaTime) {
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			List<MonoBehaviour> scripts = new List<MonoBehaviour>((MonoBehaviour[]) Object.FindObjectsOfType(typeof(MonoBehaviour)));
+			MonoBehaviour[] scripts = (MonoBehaviour[]) Object.FindObjectsOfType(typeof(MonoBehaviour));
 			foreach (MonoBehaviour m in scripts) {
 				if (!m.started) {
 					m.started = true;

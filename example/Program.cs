@@ -41,6 +41,13 @@ public static class Program {
 		return go;
 	}
 
+	// Runs frames of 0.05 s for this many seconds.
+	public static void Wait(float seconds) {
+		for (int i = (int) System.Math.Round(seconds / 0.05f); i > 0; i--) {
+			Application.Frame(0.05f);
+		}
+	}
+
 	// The tower whose anchor cell is i,j, or null.
 	static GameObject Tower(int i, int j) {
 		foreach (TowerColour t in Object.FindObjectsOfType(typeof(TowerColour))) {
@@ -95,9 +102,7 @@ public static class Program {
 				GameObject clicked;
 				switch (w[0]) {
 				case "wait":
-					for (int i = (int) System.Math.Round(float.Parse(w[1]) / 0.05f); i > 0; i--) {
-						Application.Frame(0.05f);
-					}
+					Wait(float.Parse(w[1]));
 					continue;
 				case "mouse":
 					Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);

@@ -15,12 +15,6 @@ public class GameTests {
 		Application.LoadLevel(0);
 	}
 
-	static void Run(float seconds) {
-		for (int i = (int) System.Math.Round(seconds / 0.05f); i > 0; i--) {
-			Application.Frame(0.05f);
-		}
-	}
-
 	static void Click(string name) {
 		GameObject.Find(name).SendMessage("OnMouseDown");
 	}
@@ -82,7 +76,7 @@ public class GameTests {
 		NewGame();
 		Click("bar2");
 		Assert.Equal(-1, Bar().m_iSelected);
-		Run(0.1f);
+		Program.Wait(0.1f);
 		Click("bar2");
 		int colour = Bar().m_iSelected;
 		Assert.Equal("Textures/rounds/round1" + colours[colour], GameObject.Find("bar2").guiTexture.texture.name);
@@ -93,7 +87,7 @@ public class GameTests {
 	[Fact]
 	public void PaintingALiveTowerUsesThePickedColourAndLocksItsButton() {
 		NewGame();
-		Run(0.1f);
+		Program.Wait(0.1f);
 		int colour = ((BarButton) GameObject.Find("bar1").GetComponent(typeof(BarButton))).iColour;
 		TowerColour live = Towers().First(t => t.m_bAlive && t.m_iColour != colour), dead = Towers().First(t => !t.m_bAlive);
 		live.gameObject.SendMessage("OnMouseDown");
@@ -110,13 +104,13 @@ public class GameTests {
 		Assert.Equal("Materials/" + colours[colour] + "1", live.renderer.material.name);
 		Assert.Equal("Materials/" + colours[colour] + "colour", live.transform.GetChild(0).renderer.material.name);
 		Assert.Equal(-1, Bar().m_iSelected);
-		Run(0.05f);
+		Program.Wait(0.05f);
 		float y = GameObject.Find("black").guiTexture.pixelInset.y;
-		Run(4.8f);
+		Program.Wait(4.8f);
 		Assert.True(GameObject.Find("black").guiTexture.pixelInset.y < y);
 		Click("bar1");
 		Assert.Equal(-1, Bar().m_iSelected);
-		Run(0.3f);
+		Program.Wait(0.3f);
 		Click("bar1");
 		Assert.Equal(colour, Bar().m_iSelected);
 	}
@@ -129,7 +123,7 @@ public class GameTests {
 		// Groups 20 apart: colour 0 at 7 from each of colours 1 to 4, at 8 from colour 1, and dead between 4 and 1.
 		TowerColour[] pairs = Enumerable.Range(1, 4).SelectMany(c => new[] { Make(true, 0, 0, 20 * c), Make(true, c, 7, 20 * c) }).ToArray();
 		TowerColour[] others = { Make(true, 0, 0, 0), Make(true, 1, 8, 0), Make(false, 0, 0, 100), Make(true, 4, -5, 100), Make(true, 1, 5, 100) };
-		Run(1000);
+		Program.Wait(1000);
 		Assert.Equal(new[] { 0, 0, 0, 0, 3, 3, 4, 4 }, pairs.Select(t => t.m_iColour));
 		Assert.Equal(new[] { 0, 1, 0, 4, 1 }, others.Select(t => t.m_iColour));
 	}
@@ -144,10 +138,10 @@ public class GameTests {
 		Make(false, (player + 1) % 5, 0, 8);
 		Click("city");
 		Assert.Equal(3, Towers().Length);
-		Run(1.1f);
+		Program.Wait(1.1f);
 		Assert.NotNull(GameObject.Find("lose(Clone)"));
 		other.Invade(player);
-		Run(0.2f);
+		Program.Wait(0.2f);
 		Assert.NotNull(GameObject.Find("win(Clone)"));
 		Click("city");
 		Assert.Null(GameObject.Find("win(Clone)"));
@@ -155,7 +149,7 @@ public class GameTests {
 
 		// A board with no live tower is lost.
 		ClearCity();
-		Run(1.1f);
+		Program.Wait(1.1f);
 		Assert.NotNull(GameObject.Find("lose(Clone)"));
 		Assert.Null(GameObject.Find("win(Clone)"));
 	}
@@ -165,14 +159,14 @@ public class GameTests {
 		NewGame();
 		Transform camera = GameObject.Find("camera").transform;
 		Input.SetAxis("Vertical", 1);
-		Run(0.5f);
+		Program.Wait(0.5f);
 		Assert.Equal(new[] { 65f, 0, 75 }, new[] { camera.position.x, camera.position.y, camera.position.z });
 		Input.SetAxis("Vertical", 0);
 		Input.SetAxis("Horizontal", 1);
-		Run(5);
+		Program.Wait(5);
 		Assert.Equal(new[] { 30f, 50 }, new[] { camera.position.x, camera.position.z });
 		Input.SetAxis("Horizontal", -1);
-		Run(10);
+		Program.Wait(10);
 		Input.SetAxis("Horizontal", 0);
 		Assert.Equal(new[] { 90f, 110 }, new[] { camera.position.x, camera.position.z });
 	}
@@ -182,12 +176,12 @@ public class GameTests {
 		NewGame();
 		Transform lens = GameObject.Find("lens").transform;
 		Input.SetAxis("Mouse ScrollWheel", 1);
-		Run(0.05f);
+		Program.Wait(0.05f);
 		Assert.Equal(new[] { 0f, 30, -30 }, new[] { lens.localPosition.x, lens.localPosition.y, lens.localPosition.z });
-		Run(1);
+		Program.Wait(1);
 		Assert.Equal(0, lens.localPosition.y);
 		Input.SetAxis("Mouse ScrollWheel", -1);
-		Run(1);
+		Program.Wait(1);
 		Input.SetAxis("Mouse ScrollWheel", 0);
 		Assert.Equal(new[] { 70f, -70 }, new[] { lens.localPosition.y, lens.localPosition.z });
 	}

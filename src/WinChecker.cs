@@ -16,6 +16,9 @@ public class WinChecker : MonoBehaviour {
 	}
 
 	void Step() {
+		if (m_bWon) { // Game over; its banner is up
+			return;
+		}
 		BarBehaviour b = (BarBehaviour) FindObjectOfType(typeof(BarBehaviour));
 		TowerColour[] cols = (TowerColour[]) FindObjectsOfType(typeof(TowerColour));
 		int mini = 0;

@@ -133,16 +133,22 @@ public class GameTests {
 		NewGame();
 		ClearCity();
 		int player = Bar().m_iExcluded;
-		TowerColour other = Make(true, (player + 1) % 5, 0, 0);
+		Make(true, (player + 1) % 5, 0, 0);
 		Make(false, player, 0, 4);
 		Make(false, (player + 1) % 5, 0, 8);
 		Click("city");
 		Assert.Equal(3, Towers().Length);
 		Program.Wait(1.1f);
 		Assert.NotNull(GameObject.Find("lose(Clone)"));
-		other.Invade(player);
-		Program.Wait(0.2f);
+		Click("city");
+		ClearCity();
+		Make(true, Bar().m_iExcluded, 0, 0);
+		Program.Wait(1.1f);
 		Assert.NotNull(GameObject.Find("win(Clone)"));
+		// The end shows one banner and stays.
+		int shown = Object.FindObjectsOfType(typeof(GUITexture)).Length;
+		Program.Wait(1);
+		Assert.Equal(shown, Object.FindObjectsOfType(typeof(GUITexture)).Length);
 		Click("city");
 		Assert.Null(GameObject.Find("win(Clone)"));
 		Assert.True(Towers().Length > 3);

@@ -12,7 +12,7 @@ public class BarButton : MonoBehaviour {
 		// Starts at 1.0, but clicks need a value above 1.0, so buttons unlock a moment after
 		// start.
 		m_fTimer = 1.0f;
-		Bar = (BarBehaviour) GameObject.Find("bar").gameObject.GetComponent(typeof(BarBehaviour));
+		Bar = (BarBehaviour) GameObject.Find("bar").GetComponent(typeof(BarBehaviour));
 		m_black = transform.FindChild("black").gameObject;
 	}
 

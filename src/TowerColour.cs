@@ -105,7 +105,7 @@ public class TowerColour : MonoBehaviour {
 		}
 
 		// Click!
-		BarBehaviour bb = (BarBehaviour) GameObject.Find("bar").gameObject.GetComponent(typeof(BarBehaviour));
+		BarBehaviour bb = (BarBehaviour) GameObject.Find("bar").GetComponent(typeof(BarBehaviour));
 		if (-1 == bb.m_iSelected) {
 			return;
 		}

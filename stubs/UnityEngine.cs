@@ -58,7 +58,6 @@ namespace UnityEngine {
 			return scene.Find(go => go.name == name);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public GUITexture guiTexture { get { return (GUITexture) GetComponent(typeof(GUITexture)); } }
 
 		public Component GetComponent(Type type) {

@@ -95,10 +95,9 @@ public class TowerColour : MonoBehaviour {
 			return;
 		}
 
-		Vector3 amp = Input.mousePosition;
 		// Clicks in the bottom-left 300×91 pixel area are ignored so that bar clicks do not also
 		// repaint a tower.
-		if (amp.x < 300) {
+		if (Input.mousePosition.x < 300) {
 			if (Input.mousePosition.y < 91) {
 				return;
 			}

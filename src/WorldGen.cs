@@ -89,12 +89,11 @@ public class WorldGen : MonoBehaviour {
 
 				int iBorder = 20;
 				TowerColour tc = (TowerColour) instanced.GetComponent(typeof(TowerColour));
-				tc.Init(0 == ((
+				tc.Init(!(
 					i < iBorder ||
 					j < iBorder ||
 					i > m_size-iBorder ||
-					j > m_size-iBorder) ?
-				         1 : 0), 
+					j > m_size-iBorder), 
 				        Random.Range(0, 5));
 			}
 		}

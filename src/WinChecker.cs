@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class WinChecker : MonoBehaviour {
 
-	private bool m_bWon;
+	private bool m_bGameOver;
 
 	// Use this for initialization
 	void Start () {
-		m_bWon = false;
+		m_bGameOver = false;
 		InvokeRepeating("Step", 1.0f, 0.1f);
 	}
 
@@ -16,12 +16,12 @@ public class WinChecker : MonoBehaviour {
 	}
 
 	void Step() {
-		if (m_bWon) { // Game over; its banner is up
+		if (m_bGameOver) { // Game over; its banner is up
 			return;
 		}
 		BarBehaviour b = (BarBehaviour) FindObjectOfType(typeof(BarBehaviour));
 		TowerColour[] cols = (TowerColour[]) FindObjectsOfType(typeof(TowerColour));
-		int mini = 0;
+		int mine = 0;
 		int others = 0;
 
 		foreach (TowerColour t in cols) {
@@ -29,30 +29,30 @@ public class WinChecker : MonoBehaviour {
 				continue;
 			}
 
-			// Only live towers count. Live towers of the player's colour count toward mini, all
+			// Only live towers count. Live towers of the player's colour count toward mine, all
 			// other live colours toward others.
 			if (t.m_iColour == b.m_iExcluded) {
-				mini++;
+				mine++;
 			} else {
 				others++;
 			}
 		}
 
-		// Loss is checked first, so an empty board counts as lost. m_bWon is set for both
+		// Loss is checked first, so an empty board counts as lost. m_bGameOver is set for both
 		// outcomes, so either one allows a restart by click.
-		if (0 == mini) {
+		if (0 == mine) {
 			// You lost!
 			Instantiate(Resources.Load("Prefabs/lose"), new Vector3(0.5f, 0.5f, 5.0f), Quaternion.identity);
-			m_bWon = true;
+			m_bGameOver = true;
 		} else if (0 == others) {
 			// You won!
 			Instantiate(Resources.Load("Prefabs/win"), new Vector3(0.5f, 0.5f, 5.0f), Quaternion.identity);
-			m_bWon = true;
+			m_bGameOver = true;
 		}
 	}
 
 	void OnMouseDown() {
-		if (m_bWon) { // Restart
+		if (m_bGameOver) { // Restart
 			Application.LoadLevel(Application.loadedLevel);
 		}
 	}
